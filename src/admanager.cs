@@ -265,6 +265,7 @@ public class admanager : MonoBehaviour {
             interstitialAd.Dispose();
         }
         Debug.Log("InterstitialAdTest was destroyed!");
+        OnDestroyRewarded();
     }
 
     public void LoadRewardedVideo()

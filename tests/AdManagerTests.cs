@@ -124,4 +124,13 @@ public class AdManagerTests {
         Scene.Play ("banner");
         Assert.Equal (1, Lines ("Unity Ads shows the banner"));
     }
+
+    [Fact]
+    public void DestroyingTheManagerDisposesBothFacebookAds () {
+        Scene.Play ().Send ("OnDestroy");
+        Assert.Equal (1, Lines ("Audience Network disposed placement 111_interstitial"));
+        Assert.Equal (1, Lines ("Audience Network disposed placement 111_rewarded"));
+        Assert.Equal (1, Lines ("InterstitialAdTest was destroyed!"));
+        Assert.Equal (1, Lines ("RewardedVideoAdTest was destroyed!"));
+    }
 }
