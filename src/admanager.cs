@@ -40,8 +40,8 @@ public class admanager : MonoBehaviour {
                 facebook_banner = "YOUR_PLACEMENT_ID"; 
                facebook_insterstial = "YOUR_PLACEMENT_ID"; 
                facebook_rewarded_video = "YOUR_PLACEMENT_ID";
-               AdSettings.SetIsChildDirected (child_directed); // (EU users) Set to 'true' if the app or web page should be treated as child directed according to COPPA/GDPR
             }
+            AdSettings.SetIsChildDirected (child_directed); // (EU users) Set to 'true' if the app or web page should be treated as child directed according to COPPA/GDPR
             // Keeping this object alive across scene loads keeps the registered ad objects and
             // their callbacks alive with it.
             DontDestroyOnLoad (this.gameObject);
@@ -106,7 +106,7 @@ public class admanager : MonoBehaviour {
     {
         if (UnityEngine.Advertisements.Advertisement.IsReady(unity_banner))
         {
-            UnityEngine.Advertisements.Advertisement.Banner.Show();
+            UnityEngine.Advertisements.Advertisement.Banner.Show(unity_banner);
             
         }
     }
@@ -270,11 +270,10 @@ public class admanager : MonoBehaviour {
 
     public void LoadRewardedVideo()
     {
-        rewardedVideoAd = new RewardedVideoAd (facebook_rewarded_video);
         RewardData data = new RewardData();
         data.UserId = "USER_ID";
         data.Currency = "REWARD_ID";
-        RewardedVideoAd _fbRewardedAd = new RewardedVideoAd(facebook_rewarded_video, data);
+        rewardedVideoAd = new RewardedVideoAd(facebook_rewarded_video, data);
         rewardedVideoAd.Register (gameObject);
 
         // Set delegates to get notified on changes or when the user interacts with the ad.

@@ -35,8 +35,8 @@ namespace UnityEngine.Advertisements {
         }
 
         public static class Banner {
-            public static void Show () {
-                Debug.Log ("Unity Ads shows the banner");
+            public static void Show (string placementId) {
+                Debug.Log ("Unity Ads shows the banner " + placementId);
             }
         }
     }

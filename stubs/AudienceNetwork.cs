@@ -1,5 +1,6 @@
 // Stand-in for the Audience Network service (AudienceNetwork): no ads are fetched; an ad loads when it has
-// a placement id, and a shown ad is written to the console and calls its delegates as the player would.
+// a placement id, and a shown ad is written to the console and calls its delegates as the player would; a
+// rewarded video's reward is validated only when the ad carries reward data.
 using System;
 using UnityEngine;
 
@@ -71,8 +72,11 @@ namespace AudienceNetwork {
         public Action RewardedVideoAdDidLoad, RewardedVideoAdWillLogImpression, RewardedVideoAdDidClick;
         public Action RewardedVideoAdDidSucceed, RewardedVideoAdDidFail, RewardedVideoAdDidClose, rewardedVideoAdActivityDestroyed;
         public Action<string> RewardedVideoAdDidFailWithError;
+        readonly RewardData rewardData;
 
-        public RewardedVideoAd (string placementId, RewardData rewardData = null) : base (placementId) { }
+        public RewardedVideoAd (string placementId, RewardData rewardData = null) : base (placementId) {
+            this.rewardData = rewardData;
+        }
 
         public void LoadAd () {
             Load (RewardedVideoAdDidLoad, RewardedVideoAdDidFailWithError);
@@ -81,7 +85,7 @@ namespace AudienceNetwork {
         public void Show () {
             if (!Show (RewardedVideoAdWillLogImpression))
                 return;
-            RewardedVideoAdDidSucceed ();
+            (rewardData != null ? RewardedVideoAdDidSucceed : RewardedVideoAdDidFail) ();
             RewardedVideoAdDidClose ();
         }
     }

@@ -29,8 +29,9 @@ public class AdManagerTests {
 
     [Fact]
     public void StartUpInitialisesUnityAndLoadsBothFacebookAds () {
-        Scene scene = Scene.Play ();
+        Scene scene = Scene.Play ("child_directed=true");
         Assert.Same (scene.manager, admanager.instance);
+        Assert.True (AdSettings.isChildDirected);
         Assert.Equal ("111_rewarded", scene.manager.facebook_rewarded_video);
         Assert.Equal (1, Lines ("Unity Ads initialised for game 1234567, test mode False"));
         Assert.Equal (1, Lines ("Interstitial ad loaded."));
