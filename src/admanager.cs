@@ -158,11 +158,11 @@ public class admanager : MonoBehaviour {
                     // The count starts at 5 when the key is absent, so the first finished video
                     // stores 4 and the fifth stores 0 and unlocks all levels. Any value at or
                     // below zero unlocks again.
-                    int removeVideos = PlayerPrefs.GetInt("remainingVideos", 5);
-                    removeVideos--;
-                    PlayerPrefs.SetInt("remainingVideos", removeVideos);
+                    int remainingVideos = PlayerPrefs.GetInt("remainingVideos", 5);
+                    remainingVideos--;
+                    PlayerPrefs.SetInt("remainingVideos", remainingVideos);
                     LevelSelection.instance.remainVideoTextUpdator();
-                    if (removeVideos <=0)
+                    if (remainingVideos <=0)
                     {
                         LevelSelection.instance.unlockAllLevels();
                         LevelSelection.instance.congratulation.SetActive(true);
@@ -320,11 +320,11 @@ public class admanager : MonoBehaviour {
                 LevelSelection.instance.watchvideoBool = false;
                 // Uses the same counter and default of 5 as the Unity path, so videos from both
                 // networks count toward one unlock.
-                int removeVideos = PlayerPrefs.GetInt("remainingVideos", 5);
-                removeVideos--;
-                PlayerPrefs.SetInt("remainingVideos", removeVideos);
+                int remainingVideos = PlayerPrefs.GetInt("remainingVideos", 5);
+                remainingVideos--;
+                PlayerPrefs.SetInt("remainingVideos", remainingVideos);
                 LevelSelection.instance.remainVideoTextUpdator();
-                if (removeVideos <= 0)
+                if (remainingVideos <= 0)
                 {
                     LevelSelection.instance.unlockAllLevels();
                     LevelSelection.instance.congratulation.SetActive(true);
